@@ -209,8 +209,8 @@ public class GuyHits : MonoBehaviour
 	
 	public void TakeEnery(int val = 1)
 	{
-		// Negative energy means the character is already gone, which stops a second destruction.
-		if(energy < 0) return;
+		// Energy at zero or below means the character is already gone, which stops a second destruction.
+		if(energy <= 0) return;
 		
 		energy -= val;
 		// The gameObject check guards against repeated destruction in the same frame.
