@@ -136,7 +136,7 @@ public class GuyHits : MonoBehaviour
 					
 					if( (isHard || energy <= 0) && gameObject != null)
 					{
-						if(isHard) takeAllEnery();
+						if(isHard) energy = 0;
 						DestroyGuy(transform.position, cPoint);
 					}
 					else 
