@@ -90,6 +90,8 @@ namespace UnityEngine
 				if (Live(b) && b.enabled && b.m_started) Call(b, message);
 		}
 
+		/// <summary>The entries due now, each taken off the list as it comes, so that one cancelled
+		/// meanwhile (CancelInvoke) is passed over.</summary>
 		static IEnumerable<Timed> Due(List<Timed> list) =>
 			list.Where(t => t.frame <= s_frame && t.time <= Time.time + EPSILON).ToList().Where(list.Remove);
 
