@@ -37,7 +37,7 @@ namespace UnityEngine
 		/// LateUpdate, OnGUI, then the Destroys that are due.</summary>
 		public static void Step()
 		{
-			List<MonoBehaviour> all = s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList();
+			List<MonoBehaviour> all = Active<MonoBehaviour>();
 			foreach (MonoBehaviour b in all) Awake(b);
 			foreach (MonoBehaviour b in all)
 				if (Live(b) && b.enabled && !b.m_started)
@@ -81,6 +81,9 @@ namespace UnityEngine
 			Time.timeScale = 1;
 			s_frame = 0;
 		}
+
+		/// <summary>The components of that type on the active objects, in the order made.</summary>
+		internal static List<T> Active<T>() => s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToList();
 
 		static bool Live(MonoBehaviour b) => !b.m_destroyed && b.gameObject.activeInHierarchy;
 

@@ -161,15 +161,12 @@ namespace UnityEngine
 	{
 		static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
 
-		static List<Collider> Colliders() =>
-			Engine.s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).ToList();
-
 		/// <summary>The nearest collider along the ray, triggers included, but none that holds the origin.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
 		{
 			var ray = new Ray(origin, direction);
 			hitInfo = new RaycastHit { distance = maxDistance };
-			foreach (Collider c in Colliders())
+			foreach (Collider c in Engine.Active<Collider>())
 				if (!c.Holds(origin) && c.Cast(ray, out float d, out Vector3 n) && d <= hitInfo.distance)
 					hitInfo = new RaycastHit { collider = c, distance = d, normal = n, point = origin + ray.direction * d };
 			return hitInfo.collider != null;
@@ -178,7 +175,7 @@ namespace UnityEngine
 			Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius) =>
-			Colliders().Where(c => (c.ClosestPoint(position) - position).magnitude <= radius).ToArray();
+			Engine.Active<Collider>().Where(c => (c.ClosestPoint(position) - position).magnitude <= radius).ToArray();
 
 		static bool Overlap(Collider a, Collider b)
 		{
@@ -206,16 +203,19 @@ namespace UnityEngine
 		/// <summary>Moves the bodies, then tells each pair of colliders that starts to touch.</summary>
 		internal static void Step()
 		{
-			foreach (Rigidbody r in Engine.s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToList())
+			foreach (Rigidbody r in Engine.Active<Rigidbody>())
 				if (!r.isKinematic) r.transform.position += r.velocity * Time.deltaTime;
 
-			List<Collider> cols = Colliders();
+			List<Collider> cols = Engine.Active<Collider>();
 			var touching = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
 				{
 					Collider a = cols[i], b = cols[j];
-					if (a.attachedRigidbody == b.attachedRigidbody || !Overlap(a, b) || !touching.Add((a, b)) || s_touching.Contains((a, b)))
+					if (a.attachedRigidbody == b.attachedRigidbody || !Overlap(a, b))
+						continue;
+					touching.Add((a, b));
+					if (s_touching.Contains((a, b)))
 						continue;
 					if (a.isTrigger || b.isTrigger)
 					{
