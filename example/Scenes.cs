@@ -132,9 +132,10 @@ public static class Scenes
 		// its copies' Bullet on.
 		GameObject bullet = Make("bullet", Tags.bullet, new Vector3(0, 0, 100), typeof(Rigidbody), typeof(SphereCollider), typeof(Bullet));
 		bullet.GetComponent<SphereCollider>().radius = 0.15f;
-		bullet.GetComponent<Bullet>().enabled = false;
-		bullet.GetComponent<Bullet>().explode = Prefab("bullet_explode");
-		bullet.GetComponent<Bullet>().hitParticle = Prefab("hit_particle");
+		Bullet shot = bullet.GetComponent<Bullet>();
+		shot.enabled = false;
+		shot.explode = Prefab("bullet_explode");
+		shot.hitParticle = Prefab("hit_particle");
 		GameObject gate = Make("gate", null, new Vector3(-4, 0, 0), typeof(BulletGate));
 		l.gate = gate.GetComponent<BulletGate>();
 		l.gate.bullet = bullet;

@@ -51,9 +51,10 @@ namespace Quantized.Game
 		
 		private void Throw(Vector3 direction)
 		{
+			GuyHands.HandSide side = direction.x < 0 ? GuyHands.HandSide.left : GuyHands.HandSide.right;
 			GuyHands hand = null;
 			foreach(GuyHands h in GetComponentsInChildren<GuyHands>())
-				if(h.side == (direction.x < 0 ? GuyHands.HandSide.left : GuyHands.HandSide.right))
+				if(h.side == side)
 					hand = h;
 			
 			RaycastHit hit;
