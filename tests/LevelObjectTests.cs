@@ -77,6 +77,9 @@ public class LevelObjectTests
 		l.gate.transform.GetChild(0).SendMessage("AnimationStop");
 		Engine.Run(2.1f);
 		Assert.Single(Host.BulletsNear(l.gate.transform.position, 1));
+		// The extra bullet ends on the guy and shoots nothing again: the gate's next bullet is its own, at 5 s.
+		Engine.Run(4.8f);
+		Assert.Empty(Host.BulletsNear(l.gate.transform.position, 1));
 	}
 
 	[Fact]

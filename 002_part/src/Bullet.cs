@@ -145,15 +145,16 @@ public class Bullet : MonoBehaviour {
 
 	/// <summary>
 	/// The m_isDestroy guard stops a second explosion and a second Shot when several contacts
-	/// arrive. Every destroyed bullet asks its gate to fire again, so each gate keeps one bullet
-	/// cycle going.
+	/// arrive. Every destroyed bullet that knows its gate asks it to fire again, so each gate keeps
+	/// one bullet cycle going.
 	/// </summary>
 	private void DestroyMe(){
 		if (m_isDestroy) {
 			return;
 		}
 
-		throwGate.SendMessage ("Shot");
+		if (throwGate != null)
+			throwGate.SendMessage ("Shot");
 
 	
 		if (explode != null && m_tme != null) {

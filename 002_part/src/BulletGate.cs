@@ -31,10 +31,10 @@ public class BulletGate : MonoBehaviour {
 	
 	/// <summary>
 	/// Called by BulletGateAnim when a child animation ends, so each animated child queues a
-	/// further bullet.
+	/// further bullet. That bullet does not know the gate, so it does not make it shoot again.
 	/// </summary>
 	public void Throw(){
-		StartCoroutine(ThrowBullet());
+		StartCoroutine(ThrowBullet(null));
 	}
 
 	/// <summary>
@@ -47,16 +47,16 @@ public class BulletGate : MonoBehaviour {
 			}
 		}
 
-		StartCoroutine(ThrowBullet());
+		StartCoroutine(ThrowBullet(gameObject));
 	}
 
-	IEnumerator ThrowBullet(){
+	IEnumerator ThrowBullet(GameObject gate){
 		yield return new WaitForSeconds(timeToShot);
 		var g = Instantiate(bullet, transform.position, transform.rotation) as GameObject;
 		var gBullet = g.GetComponent<Bullet>();
 		// The bullet prefab must carry a Bullet component. Setting throwGate is what lets the
-		// bullet re-arm this gate.
+		// bullet re-arm this gate: only the shot's own bullet does, so each shot re-arms it once.
 		gBullet.enabled = true;
-		gBullet.throwGate = gameObject;
+		gBullet.throwGate = gate;
 	}
 }
