@@ -213,7 +213,7 @@ public class GuyHits : MonoBehaviour
 		if(energy <= 0) return;
 		
 		energy -= val;
-		// The gameObject check guards against repeated destruction in the same frame.
+		// Destroy takes effect at the frame's end, so within a frame the energy guard above, not this check, stops a second destruction.
 		if(energy <= 0 && gameObject != null)
 		{
 			DestroyGuy(transform.position, Vector3.up);
