@@ -8,7 +8,7 @@ public class CameraDetailLevel : MonoBehaviour {
 		public static bool PrefHightLowDetails {
 				get {
 						int param = PlayerPrefs.GetInt (PREFERENCE_HIGHT_LOW_DETAILS, 0);
-						return param == 1 ? true : false;
+						return param == 1;
 				}
 				set {
 					PlayerPrefs.SetInt (PREFERENCE_HIGHT_LOW_DETAILS, value ? 1 : 0);

@@ -28,8 +28,7 @@ public class CameraProperty {
 		public static CameraProperty Build (TextAsset xml)
 		{
 				XmlSerializer serializer = new XmlSerializer (typeof(CameraProperty));
-				CameraProperty prop = serializer.Deserialize (new StringReader (xml.text)) as CameraProperty;
-				return prop;
+				return serializer.Deserialize (new StringReader (xml.text)) as CameraProperty;
 		}
 
 		public override string ToString ()

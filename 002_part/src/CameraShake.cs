@@ -42,8 +42,8 @@ public class CameraShake : MonoBehaviour {
 		var pos = mainCamera.position;
 		// Converts degrees to radians (π/180) and scales the offset to at most 0.15 units. Running
 		// in LateUpdate, it lands on top of the follow camera's Update.
-		pos += new Vector3 (Mathf.Sin (0.017453292f * xDegres),
-						  Mathf.Sin (0.017453292f * yDegres)
+		pos += new Vector3 (Mathf.Sin (Mathf.Deg2Rad * xDegres),
+						  Mathf.Sin (Mathf.Deg2Rad * yDegres)
 					) * 0.15f;
 
 		mainCamera.position = pos;

@@ -15,7 +15,7 @@ public class camera_perspective_view : MonoBehaviour
 	public bool ZoomMove {
 		get {
 			// True until the camera's z offset is within 0.01 of the target level's point.
-			return (m_posPoints[(int)m_nexZoomCurrent - 1] - m_position).magnitude > 0.01f ? true : false;
+			return (m_posPoints[(int)m_nexZoomCurrent - 1] - m_position).magnitude > 0.01f;
 		}
 	}
 	public ZoomDirection NextZoomDirection {
@@ -90,7 +90,7 @@ public class camera_perspective_view : MonoBehaviour
 					i++;
 			}
 
-			var f1 = (float)Props.zoomCurrent / (float)Props.zoomSteps;
+			var f1 = (float)Props.zoomCurrent / Props.zoomSteps;
 			var c1 = Color.yellow;
 			c1.a=0.35f;
 			Gizmos.color = c1;
@@ -124,7 +124,7 @@ public class camera_perspective_view : MonoBehaviour
 			m_cameraFirstPosition = m_cameraMain.position;
 			m_groundScale = m_ground.lossyScale;
 
-			m_zoomCurrent = (float)Props.zoomCurrent;
+			m_zoomCurrent = Props.zoomCurrent;
 			m_nexZoomCurrent = m_zoomCurrent;
 			m_zoomDirecton = (ZoomDirection)(Props.zoomCurrent > 1 ? 0 : 1);
 			
@@ -144,7 +144,7 @@ public class camera_perspective_view : MonoBehaviour
 
 			m_lastMoveScale = m_cameraMain.position - m_cameraFirstPosition;
 			m_lastMoveScale.z = 0;
-			m_lastMoveScale = m_lastMoveScale * (1 - ((float)Props.zoomCurrent / (float)Props.zoomSteps));
+			m_lastMoveScale = m_lastMoveScale * (1 - ((float)Props.zoomCurrent / Props.zoomSteps));
 		}
 
 		public void Update () {
@@ -180,7 +180,7 @@ public class camera_perspective_view : MonoBehaviour
 				m_nexZoomCurrent = 1;
 			}
 
-			if(m_nexZoomCurrent > (float)Props.zoomSteps - 1) {
+			if(m_nexZoomCurrent > Props.zoomSteps - 1) {
 				m_nexZoomCurrent = Props.zoomSteps - 1;
 			}
 
