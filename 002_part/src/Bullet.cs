@@ -87,18 +87,16 @@ public class Bullet : MonoBehaviour {
 
 		// Movement always follows the x axis of m_currentRotation. A missile uses its rotation
 		// from before this step's turn. A plain bullet keeps its spawn rotation.
-		var vel = m_currentRotation * Vector3.right * speed;
-			
-		m_rme.velocity = vel;
+		m_rme.velocity = m_currentRotation * Vector3.right * speed;
 	}
 
 	public void OnCollisionEnter(Collision c){
 		if (m_isDestroy) return;
-		string name = c.gameObject.tag;
+		string tag = c.gameObject.tag;
 
 		// Player contacts always count, even during the grace period. Contacts with guy_parts
 		// never count.
-		if ((m_noCollideTime > 0 && name != Tags.guy) || name == Tags.guy_parts) {
+		if ((m_noCollideTime > 0 && tag != Tags.guy) || tag == Tags.guy_parts) {
 				return;
 		}
 
@@ -112,8 +110,6 @@ public class Bullet : MonoBehaviour {
 			// giving the outgoing direction in the XY plane.
 			Vector3 rotationVector = Vector3.Cross(normal, Vector3.forward).normalized;
 			Vector3 directionNew = Vector3.Reflect(velocity, rotationVector).normalized;
-			
-			string nameObject = c.gameObject.tag;
 
 			// Sleep clears the old velocity; the next FixedUpdate applies the new heading.
 			m_rme.Sleep();
@@ -125,7 +121,7 @@ public class Bullet : MonoBehaviour {
 
 			// A bouncing bullet ends only on these tags or when liveTime runs out; other surfaces
 			// just spawn a hit effect.
-			if(nameObject == Tags.guy || nameObject == Tags.enemy_friendly || nameObject == Tags.box_laser_kill){
+			if(tag == Tags.guy || tag == Tags.enemy_friendly || tag == Tags.box_laser_kill){
 				DestroyMe();
 			}else{
 				if(hitParticle != null){

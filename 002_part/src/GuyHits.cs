@@ -118,7 +118,6 @@ public class GuyHits : MonoBehaviour
 	public void FixedUpdate()
 	{
 		Vector3 cPoint = Vector3.zero;
-		Vector3 dir = Vector3.zero;
 		
 		CapsuleCollider c = collider as CapsuleCollider;
 		

@@ -86,7 +86,6 @@ public class GuyJumper  : MonoBehaviour
 			if(Physics.Raycast(transform.position,v, out hit, 2f))
 			{
 				string tag = hit.collider.tag;
-				bool trigger = hit.collider.isTrigger;
 			
 				if(tag == Tags.saw) 
 					hitList.AddFirst(hit); 

@@ -25,13 +25,13 @@ public class GuyParts : MonoBehaviour
 		// free.
 		while(t.GetChildCount() > 0)
 		{
-			Transform tmp = t.GetChild(0);
-			Rigidbody r = tmp.rigidbody;
+			Transform child = t.GetChild(0);
+			Rigidbody r = child.rigidbody;
 			
 			r.isKinematic = false;
 			r.AddExplosionForce(2000 * Random.Range(0.9f,1.2f), positionOfExplodeParts, 1.5f);
 
-			tmp.parent = null;
+			child.parent = null;
 		}	
 	}
 	
