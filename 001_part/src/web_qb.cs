@@ -20,17 +20,14 @@ public class web_qb : MonoBehaviour
 	    	Touch[] tc = Input.touches;
 	    	while (j < tc.Length)
 	    	{
-	    		Touch t;
-	    		t = tc[j];	    		
+	    		Touch t = tc[j];	    		
 	    		// Only the first frame of each touch counts, so a held finger opens the page once.
 	    		if (t.phase == TouchPhase.Began)
 	    		{
-	    			Ray _ray;
-	    			_ray = Camera.main.ScreenPointToRay(t.position);
 	    			RaycastHit hit = default(RaycastHit);
 	    			// Only the nearest collider hit counts, so another object in front blocks this
 	    			// one.
-	    			if (Physics.Raycast(_ray, out hit) && hit.collider == this.collider)
+	    			if (Physics.Raycast(Camera.main.ScreenPointToRay(t.position), out hit) && hit.collider == this.collider)
 	    			{
 	    			    // Called directly for touches; on a mouse click Unity calls it as well.
 	    			    OnMouseDown();
