@@ -68,7 +68,7 @@ public static class Scenes
 		
 		GameObject view = Make("camera_view", null, Vector3.zero, typeof(camera_perspective_view), typeof(CameraShake));
 		l.view = view.GetComponent<camera_perspective_view>();
-		l.view.xmlProperty = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "002_part", "camera_property.xml")));
+		l.view.xmlProperty = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "src", "camera_property.xml")));
 		Child(view, "Ground", Vector3.zero).transform.localScale = new Vector3(10, 6, 1);
 		Child(view, "Up", new Vector3(0, 0, -8));
 		l.shake = view.GetComponent<CameraShake>();
